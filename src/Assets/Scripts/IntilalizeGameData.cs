@@ -1,0 +1,39 @@
+using System.Collections;
+using UnityEngine;
+using SimpleJSON;
+
+
+using Assets.Scripts;
+
+public class InitializeGameData : MonoBehaviour
+{
+    private static string pathToServer = "https://gamedata.example/SeriousGameData/master/data.json";
+
+    public static bool finished = false;
+
+    void Start()
+    {
+        IEnumerator a = func();
+        StartCoroutine(a);
+    }
+
+    private IEnumerator func()
+    {
+        Debug.Log("before new www");
+        var www = new WWW(pathToServer);
+        Debug.Log("after new www, before yield");
+        yield return www;//wait for an answer
+        Debug.Log("after yield, before text");
+        var jsonString = www.text;
+        Debug.Log("after text");
+
+        var jsonResponse = JSON.Parse(jsonString);
+        
+
+        Debug.Log("hopefully get here");
+        GameData.SetInstanceFromJson(jsonResponse);
+
+        finished = true;
+    }
+
+}

@@ -1,0 +1,8 @@
+public class AvatarSelectionButtonConstraint : ButtonConstraint
+{
+    public override bool CheckConstraint()
+    {
+        warningText.text = "Please select avatar";
+        return true;
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LoadingPopUp : MonoBehaviour
+{
+	public Text titleIndicator;
+	public Text percentageIndicator;
+	public Slider progress;
+
+	public void SetProggres(float value)
+	{
+		value = Mathf.Clamp(value, 0f, 1f);
+		percentageIndicator.text = (int)(value * 100) + "%";
+		progress.value = value;
+	}
+
+	public void StartLoading(string title)
+	{
+		titleIndicator.text = title;
+		SetProggres(0);
+		gameObject.SetActive(true);
+
+		LayoutRebuilder.ForceRebuildLayoutImmediate(GetComponent<RectTransform>());
+	}
+
+	public void FinishLoading()
+	{
+		gameObject.SetActive(false);
+	}
+}
