@@ -48,8 +48,8 @@ public class ScenarioImporter : MonoBehaviour {
 
 
     // const paths
-    public const string pathToFileList = "https://api.github.com/repos/tallenia/SeriousGameData/contents/";
-    public const string pathToServer = "https://raw.githubusercontent.com/tallenia/SeriousGameData/master/";
+    public static string pathToFileList = "https://api.github.com/repos/tallenia/SeriousGameData/contents/";
+    public static string pathToServer = "https://raw.githubusercontent.com/tallenia/SeriousGameData/master/";
 
     void Start ()
     {

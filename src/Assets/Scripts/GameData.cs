@@ -650,7 +650,7 @@ namespace Assets.Scripts
         {
             string output = JsonConvert.SerializeObject(instance, Formatting.Indented);
 
-            File.WriteAllText(Directory.GetCurrentDirectory() + "\\" + pathToFile, output);
+            File.WriteAllText(Path.Combine(Directory.GetCurrentDirectory(), pathToFile), output);
         }
 
         public static void SetInstanceFromJson(JSONNode json) { 
@@ -751,7 +751,7 @@ namespace Assets.Scripts
             {
                 JSONNode jsonVector = json["NurseLoc"][i][0];
                 Vector3Json v = new Vector3Json(jsonVector["x"], jsonVector["y"], jsonVector["z"]);
-                dest[i] = new KeyValuePair<Vector3Json, int>(v, i);
+                dest[i] = new KeyValuePair<Vector3Json, int>(v, json["NurseLoc"][i][1]);
             }
             gd.NurseLoc = dest;
             KeyValuePair<Vector3Json, int>[] dest1 = new KeyValuePair<Vector3Json, int>[json["TechnicianLoc"].Count];
@@ -759,7 +759,7 @@ namespace Assets.Scripts
             {
                 JSONNode jsonVector = json["TechnicianLoc"][i][0];
                 Vector3Json v = new Vector3Json(jsonVector["x"], jsonVector["y"], jsonVector["z"]);
-                dest1[i] = new KeyValuePair<Vector3Json, int>(v, i);
+                dest1[i] = new KeyValuePair<Vector3Json, int>(v, json["TechnicianLoc"][i][1]);
             }
             gd.TechnicianLoc = dest1;
             KeyValuePair<Vector3Json, int>[] dest2 = new KeyValuePair<Vector3Json, int>[json["SurgeonLoc"].Count];
@@ -767,7 +767,7 @@ namespace Assets.Scripts
             {
                 JSONNode jsonVector = json["SurgeonLoc"][i][0];
                 Vector3Json v = new Vector3Json(jsonVector["x"], jsonVector["y"], jsonVector["z"]);
-                dest2[i] = new KeyValuePair<Vector3Json, int>(v, i);
+                dest2[i] = new KeyValuePair<Vector3Json, int>(v, json["SurgeonLoc"][i][1]);
             }
             gd.SurgeonLoc = dest2;
             KeyValuePair<Vector3Json, int>[] dest3 = new KeyValuePair<Vector3Json, int>[json["TableShieldLoc"].Count];
@@ -775,7 +775,7 @@ namespace Assets.Scripts
             {
                 JSONNode jsonVector = json["TableShieldLoc"][i][0];
                 Vector3Json v = new Vector3Json(jsonVector["x"], jsonVector["y"], jsonVector["z"]);
-                dest3[i] = new KeyValuePair<Vector3Json, int>(v, i);
+                dest3[i] = new KeyValuePair<Vector3Json, int>(v, json["TableShieldLoc"][i][1]);
             }
             gd.TableShieldLoc = dest3;
             KeyValuePair<Vector3Json, int>[] dest4 = new KeyValuePair<Vector3Json, int>[json["CeilingShieldLoc"].Count];
@@ -783,7 +783,7 @@ namespace Assets.Scripts
             {
                 JSONNode jsonVector = json["CeilingShieldLoc"][i][0];
                 Vector3Json v = new Vector3Json(jsonVector["x"], jsonVector["y"], jsonVector["z"]);
-                dest4[i] = new KeyValuePair<Vector3Json, int>(v, i);
+                dest4[i] = new KeyValuePair<Vector3Json, int>(v, json["CeilingShieldLoc"][i][1]);
             }
             gd.CeilingShieldLoc = dest4;
         }

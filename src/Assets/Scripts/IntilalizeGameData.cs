@@ -7,7 +7,7 @@ using Assets.Scripts;
 
 public class InitializeGameData : MonoBehaviour
 {
-    private static string pathToServer = "https://gamedata.example/SeriousGameData/master/data.json";
+    public static string pathToServer = "https://gamedata.example/SeriousGameData/master/data.json";
 
     public static bool finished = false;
 

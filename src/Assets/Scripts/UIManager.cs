@@ -158,6 +158,7 @@ public class UIManager : MonoBehaviour {
 	public void InitMachine() {
 		user.setMachine(null);
 		user.setBed(null);
+		machine.init(GameData.GetInstance().getPossibleRAO(), GameData.GetInstance().getPossibleCaud(), GameData.GetInstance().possibleSID);
 	}
 
 	/**
