@@ -93,7 +93,23 @@ public static class Player
 
 		Scene.Register();
 		SceneManager.LoadScene("UI");
-		Run(SettleTime);
+		Settle();
+	}
+
+	// frames run while a request to a server is on its way, as the player waits for it, then for the settle time
+	public static void Settle()
+	{
+		System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+		do
+		{
+			while (Host.NetworkBusy && watch.Elapsed.TotalSeconds < 30 && !Application.quitRequested)
+			{
+				Host.Frame();
+				System.Threading.Thread.Sleep(2);
+			}
+			Run(SettleTime);
+		}
+		while (Host.NetworkBusy && !Application.quitRequested);
 	}
 
 	public static void Run(float seconds)
@@ -115,6 +131,7 @@ public static class Player
 		string rest = line.Trim().Substring(words[0].Length).Trim();
 		string allButLast = words.Length > 2 ? string.Join(" ", words, 1, words.Length - 2) : "";
 		string last = words[words.Length - 1];
+		Settle();
 		switch (words[0])
 		{
 			case "click":
@@ -154,7 +171,7 @@ public static class Player
 				Console.WriteLine("unknown command: " + words[0] + "\n" + Usage);
 				return;
 		}
-		Run(SettleTime);
+		Settle();
 	}
 
 	// a control that the player can reach: on, and interactable where it is selectable
@@ -258,10 +275,16 @@ public static class Player
 			return name + ": not found";
 		}
 		List<string> parts = new List<string> { go.activeInHierarchy ? "on" : "off" };
-		Text[] texts = go.GetComponentsInChildren<Text>(true);
+		// what is on shows; an object that is off shows what it holds
+		Text[] texts = go.GetComponentsInChildren<Text>(!go.activeInHierarchy);
 		if (texts.Length > 0)
 		{
 			parts.Add("text=\"" + string.Join(" | ", texts.Select(t => t.text)) + "\"");
+		}
+		SuccessIndicator[] marks = go.GetComponentsInChildren<SuccessIndicator>(!go.activeInHierarchy);
+		if (marks.Length > 0)
+		{
+			parts.Add(string.Join(", ", marks.Select(Mark)));
 		}
 		Selectable selectable = go.GetComponent<Selectable>();
 		if (selectable != null && !selectable.interactable)
@@ -283,11 +306,6 @@ public static class Player
 		{
 			parts.Add("value=" + slider.value.ToString("0.###", CultureInfo.InvariantCulture));
 		}
-		SuccessIndicator indicator = go.GetComponent<SuccessIndicator>();
-		if (indicator != null)
-		{
-			parts.Add(indicator.VIcon.activeSelf ? "V" : indicator.XIcon.activeSelf ? "X" : "-");
-		}
 		Image image = go.GetComponent<Image>();
 		if (image != null && image.sprite != null)
 		{
@@ -306,6 +324,14 @@ public static class Player
 		parts.Add("position=" + go.transform.position);
 		parts.Add("angles=" + go.transform.localEulerAngles);
 		return name + ": " + string.Join(", ", parts);
+	}
+
+	// a V or an X, after the score line's label or the indicator's name
+	static string Mark(SuccessIndicator indicator)
+	{
+		ScoreLine line = indicator.transform.parent.GetComponent<ScoreLine>();
+		string label = line != null ? line.label.text : indicator.name;
+		return label + " " + (indicator.VIcon.activeSelf ? "V" : indicator.XIcon.activeSelf ? "X" : "-");
 	}
 
 	// the game's Assets folder: src/Assets above this program

@@ -272,11 +272,13 @@ public static class Scene
 		ScenarioImporter importer = startMenu.AddComponent<ScenarioImporter>();
 		importer.importScenarios = importScenarios;
 		importer.animator = startMenu.AddComponent<Animator>();
+		// the start menu's backdrop holds its screens and goes when the game starts
 		importer.blackBackground = Obj("Black Background", startMenu);
-		importer.welcomeScreen = Obj("Welcome Screen", startMenu, false);
+		importer.welcomeScreen = Obj("Welcome Screen", importer.blackBackground, false);
 		Label("Welcome Title", importer.welcomeScreen, "Radiation protection in the angiography room");
-		importer.startButton = Btn("Start Button", importer.welcomeScreen, "Start");
-		importer.scenarioSelectionScreen = Obj("Scenario Selection Screen", startMenu, false);
+		importer.startButton = Btn("Start Button", importer.blackBackground, "Start");
+		// on under the welcome screen while the scenarios are imported, so that their buttons can be labelled
+		importer.scenarioSelectionScreen = Obj("Scenario Selection Screen", importer.blackBackground, importScenarios);
 		GameObject grid = Obj("Scenarios Grid", importer.scenarioSelectionScreen);
 		grid.AddComponent<GridLayoutGroup>();
 		grid.AddComponent<PicturesFitter>();
@@ -718,7 +720,7 @@ public static class Scene
 		results.placementTab = Tab("Placement Tab", "Placement", true);
 		results.phaseTab = Tab("Phase Tab", "Phase", false);
 
-		results.gearTable = Obj("Gear Table", resultsScreen, false);
+		results.gearTable = Obj("Gear Table", resultsScreen);
 		GameObject gearScroll = Obj("Gear Scroll View", results.gearTable);
 		gearScroll.AddComponent<ScrollRect>();
 		gearScroll.AddComponent<ResetScrollRectPosition>();
@@ -729,12 +731,12 @@ public static class Scene
 		scoreLine.bottomBorder = Obj("Bottom Border", results.gearLine);
 		ScrollbarObj("Gear Scrollbar", results.gearTable);
 
-		results.placementTable = Obj("Placement Table", resultsScreen, false);
+		results.placementTable = Obj("Placement Table", resultsScreen);
 		results.avatarPlacement = Indicator("Avatar Placement", results.placementTable);
 		results.tableShieldPlacement = Indicator("Table Shield Placement", results.placementTable);
 		results.cielingShieldPlacement = Indicator("Ceiling Shield Placement", results.placementTable);
 
-		results.phaseTable = Obj("Phase Table", resultsScreen, false);
+		results.phaseTable = Obj("Phase Table", resultsScreen);
 		results.roadmap = Indicator("Roadmap", results.phaseTable);
 		results.commPrompts = Indicator("Communication Prompts", results.phaseTable);
 		results.rao_lao = Indicator("LAO-RAO", results.phaseTable);

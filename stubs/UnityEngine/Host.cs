@@ -36,6 +36,9 @@ namespace UnityEngine
             Application.quitRequested = false;
         }
 
+        // True while a WWW request is still on its way: a player waits for it as for a loading screen.
+        public static bool NetworkBusy => WWW.AnyPending;
+
         // The objects at the root of the scene, in creation order.
         public static GameObject[] RootObjects
         {

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine API (UnityEngine.Video): a plain replacement written from the game's callers. There is no decoder:
-// a prepared video is a file that exists, and every video lasts a fixed 50 frames (1 s at the fixed step), one frame per game frame.
+// a prepared video is a file that exists, and every video lasts a fixed 150 frames (3 s at the fixed step), one frame per game frame.
 using System;
 using System.IO;
 
@@ -20,7 +20,7 @@ namespace UnityEngine.Video
         public delegate void EventHandler(VideoPlayer source);
 
         // No decoder here: every video has this many frames.
-        internal const ulong FixedFrameCount = 50;
+        internal const ulong FixedFrameCount = 150;
         const double FrameRate = 50;
 
         [SerializeField] VideoSource m_Source = VideoSource.VideoClip;

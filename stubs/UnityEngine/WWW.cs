@@ -18,6 +18,8 @@ namespace UnityEngine
     public sealed class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        static int s_Pending;
+        internal static bool AnyPending => System.Threading.Volatile.Read(ref s_Pending) > 0;
 
         readonly string m_Url;
         volatile bool m_Done;
@@ -31,6 +33,7 @@ namespace UnityEngine
         public WWW(string url, WWWForm form)
         {
             m_Url = url;
+            System.Threading.Interlocked.Increment(ref s_Pending);
             Task.Run(() => Fetch(form));
         }
 
@@ -71,6 +74,7 @@ namespace UnityEngine
             finally
             {
                 m_Done = true;
+                System.Threading.Interlocked.Decrement(ref s_Pending);
             }
         }
 

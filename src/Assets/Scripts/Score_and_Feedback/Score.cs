@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Text;
 
@@ -59,7 +60,8 @@ namespace Assets.Scripts
             phaseScores[tab][element] = isCorrect ? 1 : 0;
         }
 
-        // each tab's total is the share of its counted elements that are right, the game's the mean of the tabs
+        // each tab's total is the share in whole percents of its counted elements that are right, the game's the mean of the tabs,
+        // both rounded up as the result screen shows them
         public void CalculateTotals()
         {
             float sum = 0;
@@ -78,10 +80,10 @@ namespace Assets.Scripts
                         }
                     }
                 }
-                tab[ElementNames.TotalTabScore] = counted == 0 ? 100 : correct * 100f / counted;
+                tab[ElementNames.TotalTabScore] = counted == 0 ? 100 : (float)Math.Ceiling(correct * 100f / counted);
                 sum += tab[ElementNames.TotalTabScore];
             }
-            TotalGameScore = sum / phaseScores.Length;
+            TotalGameScore = (float)Math.Ceiling(sum / phaseScores.Length);
         }
 
         public int GetNumOfPhases()
