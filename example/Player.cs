@@ -75,6 +75,7 @@ public static class Player
 		}
 		Application.dataPath = FindAssets();
 		Application.persistentDataPath = data;
+		Directory.CreateDirectory(data);
 
 		// the servers: the scenario repository, the data server and the score database
 		Scene.importScenarios = server != null;
