@@ -35,7 +35,10 @@ public static class Player
 		string line;
 		while (!Application.quitRequested && (line = Console.ReadLine()) != null)
 		{
-			Console.WriteLine("> " + line);
+			if (Console.IsInputRedirected)
+			{
+				Console.WriteLine("> " + line);
+			}
 			Execute(line);
 		}
 		return 0;

@@ -11,21 +11,6 @@ namespace UnityEngine
         // end of frame: pending destroys, then a pending scene load; then Time advances by the step and input edges clear.
         public static void Frame() => Engine.RunFrame();
 
-        // Frames for that much game time (at the fixed step); stops early once Application.Quit() was called.
-        public static void Run(float seconds)
-        {
-            int n = (int)Math.Ceiling(seconds / Time.deltaTime - 1e-4);
-            for (int i = 0; i < n && !Application.quitRequested; i++) Frame();
-        }
-
-        // Runs build as a scene load does: the objects it makes (and their fields) first, and only then, once it
-        // returns, Awake and OnEnable of the active ones. Their Start comes with the next frame.
-        public static void Build(Action build) => Engine.Build(build);
-
-        // Loads a registered scene now (SceneManager.LoadScene waits for the end of the frame): every root object
-        // is destroyed, then the scene's builder runs as in Build.
-        public static void LoadScene(string name) => SceneManagement.SceneManager.LoadNow(name);
-
         // Destroys everything now and resets the engine's state (time, input, Application's flags).
         // Registered scenes, layer names, Screen and Application's platform and paths stay.
         public static void Reset()

@@ -117,12 +117,9 @@ namespace UnityEngine
 
         public Shader shader { get; set; }
         public void SetFloat(string n, float value) => m_Floats[n] = value;
-        public float GetFloat(string n) => m_Floats.TryGetValue(n, out var v) ? v : 0f;
         public void SetColor(string n, Color value) => m_Colors[n] = value;
-        public Color GetColor(string n) => m_Colors.TryGetValue(n, out var v) ? v : Color.clear;
         public void EnableKeyword(string keyword) => m_Keywords.Add(keyword);
         public void DisableKeyword(string keyword) => m_Keywords.Remove(keyword);
-        public bool IsKeywordEnabled(string keyword) => m_Keywords.Contains(keyword);
     }
 
     // ---- components that hold state
@@ -165,15 +162,11 @@ namespace UnityEngine
     {
         readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
         readonly HashSet<string> m_Triggers = new HashSet<string>();
+        string m_State;
 
         public void SetBool(string n, bool value) => m_Bools[n] = value;
-        public bool GetBool(string n) => m_Bools.TryGetValue(n, out var v) && v;
         public void SetTrigger(string n) => m_Triggers.Add(n);
-        public void Play(string stateName) => lastPlayedState = stateName;
-
-        // Host-readable.
-        public string lastPlayedState { get; private set; }
-        public bool IsTriggerSet(string n) => m_Triggers.Contains(n);
+        public void Play(string stateName) => m_State = stateName;
     }
 
     public struct AnimatorStateInfo { }
