@@ -135,7 +135,6 @@ public static class Player
 		string rest = line.Trim().Substring(words[0].Length).Trim();
 		string allButLast = words.Length > 2 ? string.Join(" ", words, 1, words.Length - 2) : "";
 		string last = words[words.Length - 1];
-		Settle();
 		switch (words[0])
 		{
 			case "click":
