@@ -39,16 +39,15 @@ public static class Scene
 
 	#region building blocks
 
-	// every object is made inactive and switched to its own state once the scene is whole, as a loaded scene wakes
+	// the scene load wakes the objects once the scene is whole
 	static GameObject Obj(string name, Transform parent, bool active = true)
 	{
 		GameObject go = new GameObject(name);
-		go.SetActive(false);
 		if (parent != null)
 		{
 			go.transform.SetParent(parent, false);
-			go.SetActive(active);
 		}
+		go.SetActive(active);
 		return go;
 	}
 
@@ -246,7 +245,7 @@ public static class Scene
 	public static void Build()
 	{
 		// the objects that are not in the scene but instantiated from: prefabs
-		GameObject prefabs = Obj("Prefabs", (Transform)null);
+		GameObject prefabs = Obj("Prefabs", (Transform)null, false);
 
 		GameObject location = Obj("Location", prefabs);
 		location.AddComponent<MeshRenderer>();
@@ -304,7 +303,7 @@ public static class Scene
 		importer.loadingPopup = loading;
 
 		// the game: rooms and screens, off until the game starts
-		GameObject uiManagerGO = Obj("UIManager", (Transform)null);
+		GameObject uiManagerGO = Obj("UIManager", (Transform)null, false);
 		importer.uiManager = uiManagerGO;
 		UIManager uiManager = uiManagerGO.AddComponent<UIManager>();
 		CameraHandler cameraHandler = uiManagerGO.AddComponent<CameraHandler>();
@@ -753,11 +752,6 @@ public static class Scene
 		Quit quit = resultsScreen.AddComponent<Quit>();
 		OnClick(Btn("Quit Button", resultsScreen, "Quit"), quit.QuitGame);
 
-		// the scene is whole: it wakes
-		mainCamera.SetActive(true);
-		staffCamera.SetActive(true);
-		gameData.SetActive(true);
-		startMenu.SetActive(true);
 	}
 
 	static void ScrollbarObj(string name, GameObject parent)
