@@ -39,7 +39,14 @@ public static class Player
 			{
 				Console.WriteLine("> " + line);
 			}
-			Execute(line);
+			try
+			{
+				Execute(line);
+			}
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+			{
+				Console.WriteLine("bad command: " + line + "\n" + Usage);
+			}
 		}
 		return 0;
 	}

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Assets.Scripts;
@@ -23,6 +24,22 @@ public class JobTests
 		Assert.StartsWith("Avatar Selection Screen: on", Game.Show("Avatar Selection Screen"));
 		Assert.Equal(new Vector3(20f, 1.5f, -4f), Camera.main.transform.position);
 		Assert.Contains("Access and navigation [Phase 1]", Game.Show("Phase Title"));
+
+		// a typed command with a missing or bad number is reported and the game goes on
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		Console.SetIn(new StringReader("wait x\ndrag\nclick Start Button"));
+		try
+		{
+			Assert.Equal(0, Player.Main(new[] { "--data", Game.Data }));
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.Equal(2, output.ToString().Split("bad command").Length - 1);
+		Assert.StartsWith("Avatar Selection Screen: on", Game.Show("Avatar Selection Screen"));
 	}
 
 	[Fact]
@@ -92,6 +109,13 @@ public class JobTests
 		Assert.True(character.Find("Skirt").gameObject.activeSelf);
 		Assert.False(character.Find("CookingApron").gameObject.activeSelf);
 
+		// the hands show only without gloves; the glasses come back when the gas mask comes off
+		Game.Play("toggle Protective Gloves Toggle\ntoggle Rubber Gloves Toggle");
+		Assert.False(character.Find("Hands").gameObject.activeSelf);
+		Game.Play("toggle Protective Gloves Toggle\ntoggle Rubber Gloves Toggle\ntoggle Gas Mask Toggle\ntoggle Gas Mask Toggle");
+		Assert.True(character.Find("Hands").gameObject.activeSelf);
+		Assert.True(character.Find("NormalGlasses").gameObject.activeSelf);
+
 		// all the yellow gear: the achievement rolls in
 		Game.Play("toggle Skirt Toggle\ntoggle Hazmat Suit Toggle\ntoggle Big Geiger Counter Toggle\ntoggle Helmet Toggle\nwait 1");
 		Assert.Contains("isOn=True", Game.Show("Boots Toggle"));
@@ -103,7 +127,9 @@ public class JobTests
 	public void Placement_NextIsRefusedUntilEachIsPlaced()
 	{
 		Game.Start();
-		Game.Play("click Start Button\nclick Gender Next Button\nclick Staff Next Button\nclick Gear Done Button");
+		Game.Find("Joint2").transform.localRotation = Quaternion.Euler(10f, 0f, 0f);
+		Game.Play("click Start Button\nclick Gender Next Button\nclick Staff Next Button\ntoggle Rubber Gloves Toggle\nclick Gear Done Button");
+		Assert.True(Game.Find("RoomSurgeon").transform.Find("RubberGloves").gameObject.activeSelf);
 
 		Game.Play("click Avatar Next Button");
 		Assert.Contains("text=\"Please place your avatar\"", Game.Show("Avatar Warning"));
@@ -119,6 +145,7 @@ public class JobTests
 		Assert.Equal(2, Game.User.getTableShieldLocation());
 		Assert.Equal(1, Game.User.getCeilingShieldLocation());
 		Assert.Equal(320f, Game.Find("Joint1").transform.localEulerAngles.z, 2);
+		Assert.Equal(10f, Game.Find("Joint2").transform.localEulerAngles.x, 2);
 
 		// stepping back moves the staff away from the bed, any control steps forward again
 		Game.Play("click Start Phase Button");
@@ -224,6 +251,14 @@ public class JobTests
 		Game.Play("click Start Phase Button" + Game.NextPhase + Game.NextPhase + "\nclick End Phase Button");
 		Assert.Equal(5, Game.User.getPhase());
 		Assert.StartsWith("Results Screen: on", Game.Show("Results Screen"));
+
+		// a phase without its procedure video goes on to the next phase's instruction
+		Game.Start();
+		Game.Play("click Start Button" + Game.ToGameplay);
+		Application.dataPath = Path.Combine(Game.Data, "no assets");
+		Game.Play("click End Phase Button");
+		Assert.StartsWith("Procedure Screen: off", Game.Show("Procedure Screen"));
+		Assert.StartsWith("Phase Instruction Screen: on", Game.Show("Phase Instruction Screen"));
 	}
 
 	[Fact]

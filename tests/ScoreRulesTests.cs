@@ -58,6 +58,10 @@ public class ScoreRulesTests
 		Assert.Equal(0f, placement[Element.TableShieldPlacement]);
 		Assert.Equal(0f, placement[Element.CielingShieldPlacement]);
 		Assert.Equal(34f, placement[Element.TotalTabScore]);
+
+		// the ceiling shield's right location differs from the centre only in height
+		user.updateCeilingShieldLoc(new Vector3(-0.366f, 2.1f, 0.0163f));
+		Assert.Equal(2, user.getCeilingShieldLocation());
 	}
 
 	[Fact]

@@ -31,6 +31,7 @@ public class ServerTests : IClassFixture<ServerFixture>
 	public void FailedFetch_ShowsTheErrorAndContinuePlaysTheDefault()
 	{
 		Game.Start("--server", "http://127.0.0.1:1/");
+		Assert.StartsWith("Welcome Screen: on", Game.Show("Welcome Screen"));
 		Game.Play("click Start Button");
 		Assert.Contains("text=\"Retrival of scenarios failed.", Game.Show("Error PopUp"));
 
@@ -57,6 +58,12 @@ public class ServerTests : IClassFixture<ServerFixture>
 	[Fact]
 	public void DataJson_IsLoadedWhenTheGameStarts()
 	{
+		// no data server: the built-in scenario stays
+		InitializeGameData.finished = false;
+		Game.Start();
+		Assert.True(InitializeGameData.finished);
+		Assert.Equal("Access and navigation", GameData.GetInstance().titleOfPhases[0]);
+
 		File.WriteAllText(Path.Combine(server.Folder, "data.json"), File.ReadAllText(Path.Combine(server.Folder, "TEVAR.json")));
 		try
 		{

@@ -18,6 +18,7 @@ namespace UnityEngine.Video
     public sealed class VideoPlayer : Behaviour
     {
         public delegate void EventHandler(VideoPlayer source);
+        public delegate void ErrorEventHandler(VideoPlayer source, string message);
 
         // No decoder here: every video has this many frames.
         internal const ulong FixedFrameCount = 150;
@@ -36,11 +37,13 @@ namespace UnityEngine.Video
         [SerializeField] VideoAudioOutputMode m_AudioOutputMode = VideoAudioOutputMode.Direct;
 
         bool m_Prepared, m_Playing, m_StartPending, m_PreparedPending;
+        string m_ErrorPending;
         long m_Frame;
 
         public event EventHandler started;
         public event EventHandler prepareCompleted;
         public event EventHandler loopPointReached;
+        public event ErrorEventHandler errorReceived;
 
         public VideoSource source { get => m_Source; set => m_Source = value; }
         public string url { get => m_Url; set { if (m_Url != value) { m_Url = value; Unprepare(); } } }
@@ -66,7 +69,7 @@ namespace UnityEngine.Video
             m_Frame = 0;
         }
 
-        // Readies the clip, or a url that names an existing file; else logs an error and stays unprepared.
+        // Readies the clip, or a url that names an existing file; else logs an error, tells errorReceived on the next frame and stays unprepared.
         public void Prepare()
         {
             if (!isActiveAndEnabled)
@@ -80,7 +83,11 @@ namespace UnityEngine.Video
                 m_Prepared = true;
                 m_PreparedPending = true;
             }
-            else Debug.LogError("VideoPlayer cannot play url : " + (m_Source == VideoSource.Url ? m_Url : "(no clip)"));
+            else
+            {
+                m_ErrorPending = "VideoPlayer cannot play url : " + (m_Source == VideoSource.Url ? m_Url : "(no clip)");
+                Debug.LogError(m_ErrorPending);
+            }
         }
 
         public void Play()
@@ -120,6 +127,19 @@ namespace UnityEngine.Video
             {
                 m_PreparedPending = false;
                 Raise(prepareCompleted);
+            }
+            if (m_ErrorPending != null)
+            {
+                string message = m_ErrorPending;
+                m_ErrorPending = null;
+                if (errorReceived != null)
+                {
+                    foreach (ErrorEventHandler d in errorReceived.GetInvocationList())
+                    {
+                        try { d(this, message); }
+                        catch (Exception e) { Debug.LogException(e); }
+                    }
+                }
             }
             if (!m_Playing) return;
             if (m_StartPending)

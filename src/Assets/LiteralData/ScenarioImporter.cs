@@ -130,6 +130,7 @@ public class ScenarioImporter : MonoBehaviour {
             fileNames = null;
 
             FinishLoading();
+            welcomeScreen.SetActive(true);
             startButton.onClick.AddListener(() =>
             {
                 ShowError("Retrival of scenarios failed.\nDefault scenario will be loaded\n(Endovascular Aneurysm Repair).",

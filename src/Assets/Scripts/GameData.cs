@@ -175,7 +175,7 @@ namespace Assets.Scripts
         #endregion
         public static bool closeEnough(Vector3 v1, Vector3 v2)
         {
-            return (Math.Abs(v1.x - v2.x) <= 0.5 && Math.Abs(v1.z - v2.z) <= 0.5);
+            return (Math.Abs(v1.x - v2.x) <= 0.5 && Math.Abs(v1.y - v2.y) <= 0.5 && Math.Abs(v1.z - v2.z) <= 0.5);
         }
         #region getters
 

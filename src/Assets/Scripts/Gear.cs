@@ -54,6 +54,7 @@ public class Gear : MonoBehaviour
 		Gear gear = other.GetComponent<Gear>();
 
 		ProtectiveGloves.SetActive(gear.ProtectiveGloves.activeSelf);
+		RubberGloves.SetActive(gear.RubberGloves.activeSelf);
 		ThyroidShield.SetActive(gear.ThyroidShield.activeSelf);
 		Skirt.SetActive(gear.Skirt.activeSelf);
 		ProtectiveCap.SetActive(gear.ProtectiveCap.activeSelf);
@@ -78,7 +79,7 @@ public class Gear : MonoBehaviour
 
 	public void toggleProtectiveGloves()
 	{
-		toggleHands();
+		if (!isRubberGloves) toggleHands();
 		if (isProtectiveGloves)
 		{
 			ProtectiveGloves.SetActive(false);
@@ -93,7 +94,7 @@ public class Gear : MonoBehaviour
 
 	public void toggleRubberGloves()
 	{
-		toggleHands();
+		if (!isProtectiveGloves) toggleHands();
 		if (isRubberGloves)
 		{
 			RubberGloves.SetActive(false);
@@ -193,6 +194,7 @@ public class Gear : MonoBehaviour
 		if (isGasMask)
 		{
 			GasMask.SetActive(false);
+			NormalGlasses.SetActive(true);
 			isGasMask = false;
 		}
 		else

@@ -23,6 +23,13 @@ public class InitializeGameData : MonoBehaviour
         var www = new WWW(pathToServer);
         Debug.Log("after new www, before yield");
         yield return www;//wait for an answer
+        if (www.error != null)
+        {
+            // the built-in scenario stays
+            Debug.LogWarning("Retrieval of game data failed: " + www.error);
+            finished = true;
+            yield break;
+        }
         Debug.Log("after yield, before text");
         var jsonString = www.text;
         Debug.Log("after text");

@@ -72,6 +72,13 @@ public class ProcedureVideoHandler : MonoBehaviour
                 videoEndedEvent?.Invoke();
                 Rewind();
             };
+        //a video that can't be played ends at once
+        currVP.errorReceived += (a, message) =>
+            {
+                StopAllCoroutines();
+                videoEndedEvent?.Invoke();
+                Rewind();
+            };
 
         return true;
     }

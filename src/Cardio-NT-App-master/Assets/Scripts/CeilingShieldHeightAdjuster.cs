@@ -33,8 +33,8 @@ public class CeilingShieldHeightAdjuster : MonoBehaviour {
 
         joint2Min = -90;
         joint2Max = -160;
-        joint2x = joint1.localRotation.eulerAngles.x;
-        joint2y = joint1.localRotation.eulerAngles.y;
+        joint2x = joint2.localRotation.eulerAngles.x;
+        joint2y = joint2.localRotation.eulerAngles.y;
 
         joint3Min = 0;
         joint3Max = 30;
