@@ -132,14 +132,7 @@ namespace UnityEngine.Video
             {
                 string message = m_ErrorPending;
                 m_ErrorPending = null;
-                if (errorReceived != null)
-                {
-                    foreach (ErrorEventHandler d in errorReceived.GetInvocationList())
-                    {
-                        try { d(this, message); }
-                        catch (Exception e) { Debug.LogException(e); }
-                    }
-                }
+                Raise(errorReceived, d => ((ErrorEventHandler)d)(this, message));
             }
             if (!m_Playing) return;
             if (m_StartPending)
@@ -159,12 +152,15 @@ namespace UnityEngine.Video
             Raise(loopPointReached);
         }
 
-        void Raise(EventHandler h)
+        void Raise(EventHandler h) => Raise(h, d => ((EventHandler)d)(this));
+
+        // each listener in turn; one that throws is logged and the others still hear
+        void Raise(Delegate h, Action<Delegate> call)
         {
             if (h == null) return;
-            foreach (EventHandler d in h.GetInvocationList())
+            foreach (Delegate d in h.GetInvocationList())
             {
-                try { d(this); }
+                try { call(d); }
                 catch (Exception e) { Debug.LogException(e); }
             }
         }
