@@ -5,7 +5,7 @@ public class BedControl : MonoBehaviour {
     public float range = 1.0f; //range of movement 
     public float bed_speed = 5.0f; //movement speed constant
 
-    private Vector3 upword = new Vector3(0f, 0f, 1.0f); //the upward direction of the bed
+    private Vector3 upward = new Vector3(0f, 0f, 1.0f); //the upward direction of the bed
     private Vector3 originalPosition; 
     private int currBedPositionPrct;
     private bool up;
@@ -49,7 +49,7 @@ public class BedControl : MonoBehaviour {
         {
             if (transform.position.y < upper_limit)
             {
-                transform.Translate(upword * bed_speed * Time.deltaTime);
+                transform.Translate(upward * bed_speed * Time.deltaTime);
                 //ensures that we stop when the y position has passed the limit 
                 if (transform.position.y > upper_limit)
                 {
@@ -67,7 +67,7 @@ public class BedControl : MonoBehaviour {
         {
             if (transform.position.y > lower_limit)
             {
-                transform.Translate(-upword * bed_speed * Time.deltaTime);
+                transform.Translate(-upward * bed_speed * Time.deltaTime);
                 //ensures that we stop when the y position has passed the limit
                 if (transform.position.y < lower_limit)
                 {

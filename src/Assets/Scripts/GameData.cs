@@ -405,7 +405,7 @@ namespace Assets.Scripts
                 if (instance == null)
                 {
                     GameData newInstance = new GameData();
-                    newInstance.SetDefalutValues();
+                    newInstance.SetDefaultValues();
                     SetInstance(newInstance);
                     
                 }
@@ -479,7 +479,7 @@ namespace Assets.Scripts
             defaultSurgeonLocation = new Vector3(-1.044f, 0.01f, -0.056f);
         }
 
-        private void SetDefalutValues()
+        private void SetDefaultValues()
         {
             SIDLoc = new Dictionary<UserInfo.SIDPos, int>
             {
@@ -746,46 +746,46 @@ namespace Assets.Scripts
         }
         private static void populateLocs(JSONNode json, GameData gd)
         {
-            KeyValuePair<Vector3Json, int>[] dest = new KeyValuePair<Vector3Json, int>[json["NurseLoc"].Count];
-            for (int i = 0; i < dest.Length; i++)
+            KeyValuePair<Vector3Json, int>[] nurseLocs = new KeyValuePair<Vector3Json, int>[json["NurseLoc"].Count];
+            for (int i = 0; i < nurseLocs.Length; i++)
             {
                 JSONNode jsonVector = json["NurseLoc"][i][0];
                 Vector3Json v = new Vector3Json(jsonVector["x"], jsonVector["y"], jsonVector["z"]);
-                dest[i] = new KeyValuePair<Vector3Json, int>(v, json["NurseLoc"][i][1]);
+                nurseLocs[i] = new KeyValuePair<Vector3Json, int>(v, json["NurseLoc"][i][1]);
             }
-            gd.NurseLoc = dest;
-            KeyValuePair<Vector3Json, int>[] dest1 = new KeyValuePair<Vector3Json, int>[json["TechnicianLoc"].Count];
-            for (int i = 0; i < dest1.Length; i++)
+            gd.NurseLoc = nurseLocs;
+            KeyValuePair<Vector3Json, int>[] technicianLocs = new KeyValuePair<Vector3Json, int>[json["TechnicianLoc"].Count];
+            for (int i = 0; i < technicianLocs.Length; i++)
             {
                 JSONNode jsonVector = json["TechnicianLoc"][i][0];
                 Vector3Json v = new Vector3Json(jsonVector["x"], jsonVector["y"], jsonVector["z"]);
-                dest1[i] = new KeyValuePair<Vector3Json, int>(v, json["TechnicianLoc"][i][1]);
+                technicianLocs[i] = new KeyValuePair<Vector3Json, int>(v, json["TechnicianLoc"][i][1]);
             }
-            gd.TechnicianLoc = dest1;
-            KeyValuePair<Vector3Json, int>[] dest2 = new KeyValuePair<Vector3Json, int>[json["SurgeonLoc"].Count];
-            for (int i = 0; i < dest2.Length; i++)
+            gd.TechnicianLoc = technicianLocs;
+            KeyValuePair<Vector3Json, int>[] surgeonLocs = new KeyValuePair<Vector3Json, int>[json["SurgeonLoc"].Count];
+            for (int i = 0; i < surgeonLocs.Length; i++)
             {
                 JSONNode jsonVector = json["SurgeonLoc"][i][0];
                 Vector3Json v = new Vector3Json(jsonVector["x"], jsonVector["y"], jsonVector["z"]);
-                dest2[i] = new KeyValuePair<Vector3Json, int>(v, json["SurgeonLoc"][i][1]);
+                surgeonLocs[i] = new KeyValuePair<Vector3Json, int>(v, json["SurgeonLoc"][i][1]);
             }
-            gd.SurgeonLoc = dest2;
-            KeyValuePair<Vector3Json, int>[] dest3 = new KeyValuePair<Vector3Json, int>[json["TableShieldLoc"].Count];
-            for (int i = 0; i < dest3.Length; i++)
+            gd.SurgeonLoc = surgeonLocs;
+            KeyValuePair<Vector3Json, int>[] tableShieldLocs = new KeyValuePair<Vector3Json, int>[json["TableShieldLoc"].Count];
+            for (int i = 0; i < tableShieldLocs.Length; i++)
             {
                 JSONNode jsonVector = json["TableShieldLoc"][i][0];
                 Vector3Json v = new Vector3Json(jsonVector["x"], jsonVector["y"], jsonVector["z"]);
-                dest3[i] = new KeyValuePair<Vector3Json, int>(v, json["TableShieldLoc"][i][1]);
+                tableShieldLocs[i] = new KeyValuePair<Vector3Json, int>(v, json["TableShieldLoc"][i][1]);
             }
-            gd.TableShieldLoc = dest3;
-            KeyValuePair<Vector3Json, int>[] dest4 = new KeyValuePair<Vector3Json, int>[json["CeilingShieldLoc"].Count];
-            for (int i = 0; i < dest4.Length; i++)
+            gd.TableShieldLoc = tableShieldLocs;
+            KeyValuePair<Vector3Json, int>[] ceilingShieldLocs = new KeyValuePair<Vector3Json, int>[json["CeilingShieldLoc"].Count];
+            for (int i = 0; i < ceilingShieldLocs.Length; i++)
             {
                 JSONNode jsonVector = json["CeilingShieldLoc"][i][0];
                 Vector3Json v = new Vector3Json(jsonVector["x"], jsonVector["y"], jsonVector["z"]);
-                dest4[i] = new KeyValuePair<Vector3Json, int>(v, json["CeilingShieldLoc"][i][1]);
+                ceilingShieldLocs[i] = new KeyValuePair<Vector3Json, int>(v, json["CeilingShieldLoc"][i][1]);
             }
-            gd.CeilingShieldLoc = dest4;
+            gd.CeilingShieldLoc = ceilingShieldLocs;
         }
 
         private static void populatePhaseInfo(JSONNode json, GameData gd)

@@ -49,9 +49,9 @@ public class GlowEffect : MonoBehaviour
     {
 		time = 0;
 		dir = 1;
-		foreach (var reaction in renderers)
+		foreach (var renderer in renderers)
         {
-			foreach (var mat in reaction.materials)
+			foreach (var mat in renderer.materials)
 			{
 				mat.EnableKeyword("_EMISSION");
 			}
@@ -60,9 +60,9 @@ public class GlowEffect : MonoBehaviour
 
     private void GlowOff()
     {
-		foreach (var reaction in renderers)
+		foreach (var renderer in renderers)
 		{
-			foreach (var mat in reaction.materials)
+			foreach (var mat in renderer.materials)
 			{
 				mat.DisableKeyword("_EMISSION");
 				mat.SetColor("_EmissionColor", glowColor * 0);
@@ -72,9 +72,9 @@ public class GlowEffect : MonoBehaviour
 
 	private void ChangeIntensity()
     {
-		foreach (var reaction in renderers)
+		foreach (var renderer in renderers)
 		{
-			foreach (var mat in reaction.materials)
+			foreach (var mat in renderer.materials)
 			{
 				mat.SetColor("_EmissionColor", glowColor * intensity);
 			}

@@ -13,11 +13,10 @@ public class InitializeGameData : MonoBehaviour
 
     void Start()
     {
-        IEnumerator a = func();
-        StartCoroutine(a);
+        StartCoroutine(ReadFromServer());
     }
 
-    private IEnumerator func()
+    private IEnumerator ReadFromServer()
     {
         Debug.Log("before new www");
         var www = new WWW(pathToServer);

@@ -7,7 +7,7 @@ public class LoadingPopUp : MonoBehaviour
 	public Text percentageIndicator;
 	public Slider progress;
 
-	public void SetProggres(float value)
+	public void SetProgress(float value)
 	{
 		value = Mathf.Clamp(value, 0f, 1f);
 		percentageIndicator.text = (int)(value * 100) + "%";
@@ -17,7 +17,7 @@ public class LoadingPopUp : MonoBehaviour
 	public void StartLoading(string title)
 	{
 		titleIndicator.text = title;
-		SetProggres(0);
+		SetProgress(0);
 		gameObject.SetActive(true);
 
 		LayoutRebuilder.ForceRebuildLayoutImmediate(GetComponent<RectTransform>());

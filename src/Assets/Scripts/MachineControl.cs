@@ -339,11 +339,11 @@ public class MachineControl : MonoBehaviour
     }
 
 
-    public void ResetMachine(int verticalIndex, int horizontalIndex, int precentSID)
+    public void ResetMachine(int verticalIndex, int horizontalIndex, int percentSID)
     {
         targetVerticalIdx = verticalIndex;
         targetHorizontalIdx = horizontalIndex;
-        targetSID = indexOf(possibleSID, precentSID);
+        targetSID = indexOf(possibleSID, percentSID);
         
     }
 
@@ -362,20 +362,20 @@ public class MachineControl : MonoBehaviour
 
     public int getLAO()
     {
-        int laoAmont=possibleRAO[targetHorizontalIdx];
-        if (laoAmont < 0)
+        int laoAmount=possibleRAO[targetHorizontalIdx];
+        if (laoAmount < 0)
         {
-            return laoAmont;
+            return laoAmount;
         }
         return 0;
     }
 
     public int getRAO()
     {
-        int raoAmont = possibleRAO[targetHorizontalIdx];
-        if (raoAmont > 0)
+        int raoAmount = possibleRAO[targetHorizontalIdx];
+        if (raoAmount > 0)
         {
-            return raoAmont;
+            return raoAmount;
         }
         return 0;
     }

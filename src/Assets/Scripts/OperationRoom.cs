@@ -42,7 +42,7 @@ public class OperationRoom : MonoBehaviour
 
 	//store the provided staff data, their positions etc..
 	private UserInfo user;
-	private List<Tuple<UserInfo.UserAvatar, string>> staffCount;
+	private List<Tuple<UserInfo.UserAvatar, string>> staff;
 	private static Vector3 DEFAULT_AVATAR_SPAWN_POINT = new Vector3(-2.1f, 0, -2.07f);
 	private static Vector3 DEFAULT_NURSE_LOCATION = GameData.GetInstance().getDefaultNurseLocation();
 	private static Vector3 DEFAULT_TECHNICIAN_LOCATION = GameData.GetInstance().getDefaultTechLocation();
@@ -54,8 +54,8 @@ public class OperationRoom : MonoBehaviour
 	{
 		//get the user and his data
 		user = UserInfo.getInstance();
-		staffCount = user.getStaff ();
-		totalStaffCount = staffCount.Count;
+		staff = user.getStaff ();
+		totalStaffCount = staff.Count;
 
 		// Default Start Values
 		RoomNurse.position = DEFAULT_NURSE_LOCATION;

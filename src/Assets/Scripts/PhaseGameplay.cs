@@ -76,9 +76,9 @@ public class PhaseGameplay : MonoBehaviour
 
         roadmapButton.onClick.AddListener(() => TurnOnMachine());
 
-        fluoro.videoStartedEvent += () => SetAllInteractible(false);
+        fluoro.videoStartedEvent += () => SetAllInteractable(false);
         fluoro.videoEndedEvent += () => {
-            SetAllInteractible(true);
+            SetAllInteractable(true);
             StepForwardAndEnableButton();
         };
     }
@@ -177,7 +177,7 @@ public class PhaseGameplay : MonoBehaviour
         fluoro.ReturnToLiveFluoro();
     }
 
-    public void SetAllInteractible(bool value)
+    public void SetAllInteractable(bool value)
     {
         foreach(Toggle toggle in allToggles)
         {

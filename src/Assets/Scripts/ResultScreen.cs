@@ -95,19 +95,19 @@ public class ResultScreen : MonoBehaviour {
             }
         });
         GetDataFromScore(UserInfo.getInstance().GetScore());
-        Text[] temp = new Text[2];
+        Text[] texts;
         phaseTabPercentages = new Text[numOfPhases];
         Transform phaseHolder = phaseTab.transform.parent;
 
         for (int i = 0; i < numOfPhases; i++) {
-            GameObject tempGO = i == 0 ? phaseTab : Instantiate(phaseTab, phaseHolder);
-            temp = tempGO.GetComponentsInChildren<Text>();
-            temp[0].text = "Phase " + (i + 1);
-            phaseTabPercentages[i] = temp[1];
-            Toggle tempToggle = tempGO.GetComponent<Toggle>();
+            GameObject tab = i == 0 ? phaseTab : Instantiate(phaseTab, phaseHolder);
+            texts = tab.GetComponentsInChildren<Text>();
+            texts[0].text = "Phase " + (i + 1);
+            phaseTabPercentages[i] = texts[1];
+            Toggle tabToggle = tab.GetComponent<Toggle>();
             int index = i;
-            tempToggle.onValueChanged.AddListener(delegate (bool a) {
-                if (tempToggle.isOn) {
+            tabToggle.onValueChanged.AddListener(delegate (bool a) {
+                if (tabToggle.isOn) {
                     UpdateScoreBoard(index);
                     ShowPhaseTable();
                 }
@@ -153,7 +153,7 @@ public class ResultScreen : MonoBehaviour {
         totalScoreIndicator.text = Math.Min(100, Math.Ceiling(score.TotalGameScore)) + "%";
         totalScoreIndicator.color = (score.TotalGameScore >= 80) ? successColor : failColor;
 
-        numOfPhases = score.phaseScores.Length - 2;
+        numOfPhases = score.phaseScores.Length - gearOffset;
 
         score.phaseScores[0].TryGetValue(Score.ElementNames.TotalTabScore, out temp);
         gearTabPercentage.text = Math.Min(100, Math.Ceiling(temp)) + "%";
@@ -168,9 +168,9 @@ public class ResultScreen : MonoBehaviour {
 
         foreach (Score.ElementNames e in new List<Score.ElementNames>(score.phaseScores[0].Keys)) {
             if (score.phaseScores[0][e] != -1 && e != Score.ElementNames.TotalTabScore) {
-                GameObject temp2 = Instantiate(gearLine, gearLine.transform.parent);
-                temp2.GetComponentInChildren<Text>().text = Score.AddSpaces(e.ToString());
-                temp2.GetComponentInChildren<SuccessIndicator>().SetIndicator(score.phaseScores[0][e] > successThreshold);
+                GameObject line = Instantiate(gearLine, gearLine.transform.parent);
+                line.GetComponentInChildren<Text>().text = Score.AddSpaces(e.ToString());
+                line.GetComponentInChildren<SuccessIndicator>().SetIndicator(score.phaseScores[0][e] > successThreshold);
             }
         }
         gearLine.gameObject.SetActive(false);
@@ -226,8 +226,8 @@ public class ResultScreen : MonoBehaviour {
             valid = false;
         }
 
-        Text[] temp = phaseTab.GetComponentsInChildren<Text>();
-        if (temp == null || temp.Length != 2) {
+        Text[] texts = phaseTab.GetComponentsInChildren<Text>();
+        if (texts == null || texts.Length != 2) {
             Debug.LogError("phaseLine should have exactly 2 Text components in children");
             valid = false;
         }

@@ -102,7 +102,7 @@ public class RotateStaff : MonoBehaviour
 	void checkSwipe()
 	{
 		//Check if Vertical swipe
-		if (verticalMove() > SWIPE_THRESHOLD && verticalMove() > horizontalValMove())
+		if (verticalMove() > SWIPE_THRESHOLD && verticalMove() > horizontalMove())
 		{
 			if (fingerDown.y - fingerUp.y > 0)//up swipe
 			{
@@ -116,7 +116,7 @@ public class RotateStaff : MonoBehaviour
 		}
 
 		//Check if Horizontal swipe
-		else if (horizontalValMove() > SWIPE_THRESHOLD && horizontalValMove() > verticalMove())
+		else if (horizontalMove() > SWIPE_THRESHOLD && horizontalMove() > verticalMove())
 		{
 			if (fingerDown.x - fingerUp.x > 0)//Right swipe
 			{
@@ -135,7 +135,7 @@ public class RotateStaff : MonoBehaviour
 		return Mathf.Abs(fingerDown.y - fingerUp.y);
 	}
 
-	float horizontalValMove()
+	float horizontalMove()
 	{
 		return Mathf.Abs(fingerDown.x - fingerUp.x);
 	}

@@ -10,7 +10,7 @@ using System.Collections;
 //for all WWW calls with pause
 public class ScenarioImporter : MonoBehaviour {
 
-    public static bool isScriptIsTested = false;
+    public static bool isScriptTested = false;
     public bool importScenarios;
 
 
@@ -55,7 +55,7 @@ public class ScenarioImporter : MonoBehaviour {
     {
 
         IsProcessingWebResponse = false;
-        if (!isScriptIsTested && importScenarios)
+        if (!isScriptTested && importScenarios)
         {
             GetFileNames(pathToFileList, "json");
         }
@@ -86,7 +86,7 @@ public class ScenarioImporter : MonoBehaviour {
         WWW www = new WWW(path);
         while (!www.isDone)
         {
-            SetLoadingProggres(www.progress * 0.7f);
+            SetLoadingProgress(www.progress * 0.7f);
             yield return null;
         }
 
@@ -94,7 +94,7 @@ public class ScenarioImporter : MonoBehaviour {
         {
             var textInput = www.text;
             JSONNode json_object = JSON.Parse(textInput);
-            SetLoadingProggres(0.75f);
+            SetLoadingProgress(0.75f);
             yield return null;
 
             //foreach json file in folder
@@ -108,7 +108,7 @@ public class ScenarioImporter : MonoBehaviour {
             }
             fileNames = listOfJsons;
 
-            SetLoadingProggres(0.8f);
+            SetLoadingProgress(0.8f);
             yield return null;
 
             //load json files
@@ -119,7 +119,7 @@ public class ScenarioImporter : MonoBehaviour {
             {
                 scenarioSelectionScreen.SetActive(true);
             });
-            SetLoadingProggres(1);
+            SetLoadingProgress(1);
             yield return null;
             FinishLoading();
             welcomeScreen.SetActive(true);
@@ -158,7 +158,7 @@ public class ScenarioImporter : MonoBehaviour {
         WWW www = new WWW(path);
         while (!www.isDone)
         {
-            SetLoadingProggres(www.progress * 0.7f);
+            SetLoadingProgress(www.progress * 0.7f);
             yield return null;
         }
         if (www.error == null)
@@ -190,13 +190,13 @@ public class ScenarioImporter : MonoBehaviour {
                 
                 yield break;
             }
-            SetLoadingProggres(0.8f);
+            SetLoadingProgress(0.8f);
             yield return null;
 
             UserInfo.getInstance().reset();
 
             Debug.Log("Finished reading json");
-            SetLoadingProggres(0.9f);
+            SetLoadingProgress(0.9f);
             yield return null;
             FinishLoading();
             StartGame();
@@ -266,11 +266,11 @@ public class ScenarioImporter : MonoBehaviour {
         }    
     }
 
-    private void SetLoadingProggres(float value)
+    private void SetLoadingProgress(float value)
     {
         if (loadingPopup != null)
         {
-            loadingPopup.SetProggres(value);
+            loadingPopup.SetProgress(value);
         }
     }
 

@@ -13,8 +13,8 @@ public class StaffSelectionRoom : MonoBehaviour {
 
 	private UserInfo user;
 
-	// Staff Count holds the UserAvatar and a represntative string of their name
-	private List<Tuple<UserInfo.UserAvatar, string>> staffCount;
+	// staff holds the UserAvatar and a represntative string of their name
+	private List<Tuple<UserInfo.UserAvatar, string>> staff;
 	public static int totalStaffCount;
 
 	// these will be the 6 models present
@@ -68,12 +68,12 @@ public class StaffSelectionRoom : MonoBehaviour {
 		user = UserInfo.getInstance();
 
 		// get our list of staff from our user and then get the totalstaffCount while having initted totalStaffCount as static
-		staffCount = user.getStaff();
-		totalStaffCount = staffCount.Count;
+		staff = user.getStaff();
+		totalStaffCount = staff.Count;
 		int posCount = 0;
 
 		// spawn the right count of staff
-		foreach (Tuple<UserInfo.UserAvatar, string> staffmember in staffCount) {
+		foreach (Tuple<UserInfo.UserAvatar, string> staffmember in staff) {
 			Transform temp_staff = null;
 
 			// instatiate the right staff based on our avatar choice
