@@ -62,8 +62,7 @@ public class CreateLocations : MonoBehaviour {
         int counter = 1;
         foreach (Vector3 position in locations.Keys)
         {
-            Transform newLocation = null;
-            newLocation = Instantiate(LocationModel);
+            Transform newLocation = Instantiate(LocationModel);
             newLocation.name = LocationName + counter.ToString();
             newLocation.parent = DragNDropLocations;
             newLocation.position = position;

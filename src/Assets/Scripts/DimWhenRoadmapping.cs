@@ -32,7 +32,7 @@ public class DimWhenRoadmapping : MonoBehaviour {
             dimIntensities[i] = originIntensities[i] * dimFactor;
         }
         fluoro.videoStartedEvent += () => { DimLights(); };
-        fluoro.videoEndedEvent += () => { UndimLights(); UndimLights(); };
+        fluoro.videoEndedEvent += () => { UndimLights(); };
         screenLight.enabled = false;
     }
 

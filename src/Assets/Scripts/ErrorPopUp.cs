@@ -46,7 +46,7 @@ public class ErrorPopUp : MonoBehaviour {
         }
         //Hide or show depending on if the message needed the button
         cancelButton.gameObject.SetActive(showCancelButton);
-        base.gameObject.SetActive(true);
+        gameObject.SetActive(true);
 		LayoutRebuilder.ForceRebuildLayoutImmediate(GetComponent<RectTransform>());
         
     }

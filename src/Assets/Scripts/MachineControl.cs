@@ -219,7 +219,7 @@ public class MachineControl : MonoBehaviour
     {
         float minPosition = originalPlatePosition.z - plateRange;
         float maxPosition = originalPlatePosition.z;
-        float targetSIDPosition = originalPlatePosition.z - plateRange * (possibleSID[targetSID] / (float)100);
+        float targetSIDPosition = originalPlatePosition.z - plateRange * (possibleSID[targetSID] / 100f);
         Vector3 azVec = new Vector3(plate.localPosition.x, plate.localPosition.y, targetSIDPosition);
         
         //if the target is further up than the actual position

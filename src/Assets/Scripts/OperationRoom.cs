@@ -81,8 +81,7 @@ public class OperationRoom : MonoBehaviour
 		if (Avatar == null) {
 			Debug.Log ("creating avatar for user");
 			//get the Avatar from the gear Selection scene. Each part of the avatar was labeled as "Charactar" in it netral state
-			Transform gear = null;
-			gear = Instantiate (GearSelectionModels.Find ("Charactar"));
+			Transform gear = Instantiate (GearSelectionModels.Find ("Charactar"));
 			
 			if (gear != null) {
 				
@@ -169,17 +168,17 @@ public class OperationRoom : MonoBehaviour
 		foreach (MonoBehaviour script in a.GetComponents<MonoBehaviour>()) {
 			if(script is CreateLocations){
 				UnityEngine.Debug.Log("enabling the Avatars's " + script.GetType().Name);
-				((CreateLocations)script).enabled = true;
+				script.enabled = true;
 			}
 			if(script is EntityDragHandler){
 				UnityEngine.Debug.Log("enabling the Avatars's " + script.GetType().Name);
-				((EntityDragHandler)script).enabled = true;
+				script.enabled = true;
 			}
 		}
 
 		//if there's no glow effect start... start it!
-		if (a.gameObject.GetComponent<GlowEffect> () == null) {
-			a.gameObject.AddComponent<GlowEffect>();
+		if (a.GetComponent<GlowEffect> () == null) {
+			a.AddComponent<GlowEffect>();
 		}
 	}
 
@@ -187,7 +186,7 @@ public class OperationRoom : MonoBehaviour
 		foreach (MonoBehaviour script in Avatar.GetComponents<MonoBehaviour>()) {
 			if(script is EntityDragHandler){
 				UnityEngine.Debug.Log("disabling the Avatars's " + script.GetType().Name);
-				((EntityDragHandler)script).enabled = false;
+				script.enabled = false;
 			}
 		}
 
@@ -198,7 +197,7 @@ public class OperationRoom : MonoBehaviour
 		foreach (MonoBehaviour script in TableShield.GetComponents<MonoBehaviour>()) {
 			if(script is EntityDragHandler){
 				UnityEngine.Debug.Log("enabling the TableShield's " + script.GetType().Name);
-				((EntityDragHandler)script).enabled = true;
+				script.enabled = true;
 			}
 		}
 	}
@@ -207,7 +206,7 @@ public class OperationRoom : MonoBehaviour
 		foreach (MonoBehaviour script in TableShield.GetComponents<MonoBehaviour>()) {
 			if(script is EntityDragHandler){
 				UnityEngine.Debug.Log("disabling the TableShield's " + script.GetType().Name);
-				((EntityDragHandler)script).enabled = false;
+				script.enabled = false;
 			}
 		}
 	}
@@ -216,7 +215,7 @@ public class OperationRoom : MonoBehaviour
 		foreach (MonoBehaviour script in CeilingShield.GetComponents<MonoBehaviour>()) {
 			if(script is EntityDragHandler){
 				UnityEngine.Debug.Log("enabling the CeilingShield's " + script.GetType().Name);
-				((EntityDragHandler)script).enabled = true;
+				script.enabled = true;
 			}
 		}
 	}
@@ -225,7 +224,7 @@ public class OperationRoom : MonoBehaviour
 		foreach (MonoBehaviour script in CeilingShield.GetComponents<MonoBehaviour>()) {
 			if(script is EntityDragHandler){
 				UnityEngine.Debug.Log("disabling the CeilingShield's " + script.GetType().Name);
-				((EntityDragHandler)script).enabled = false;
+				script.enabled = false;
 			}
 		}
 	}
