@@ -71,13 +71,13 @@ public class ScenarioImporter : MonoBehaviour {
     }
 
     //Expected: get list of all the jsons in the server
-    public void GetFileNames(string path, string fileExtention)
+    public void GetFileNames(string path, string fileExtension)
     {
-        StartCoroutine(GetFileNamesCoroutine(path, fileExtention));
+        StartCoroutine(GetFileNamesCoroutine(path, fileExtension));
     }
 
     //called by punction above
-    public IEnumerator GetFileNamesCoroutine(string path, string fileExtention)
+    public IEnumerator GetFileNamesCoroutine(string path, string fileExtension)
     {
         IsProcessingWebResponse = true;
         List<string> listOfJsons = new List<string>();
@@ -101,7 +101,7 @@ public class ScenarioImporter : MonoBehaviour {
             foreach (KeyValuePair<string, JSONNode> row in json_object)
             {
                 string fileName = row.Value["name"].Value;
-                if (fileName.EndsWith("." + fileExtention))
+                if (fileName.EndsWith("." + fileExtension))
                 {
                     listOfJsons.Add(fileName);
                 }
