@@ -120,7 +120,7 @@ public static class Player
 			}
 			Run(SettleTime);
 		}
-		while (Host.NetworkBusy && !Application.quitRequested);
+		while (Host.NetworkBusy && watch.Elapsed.TotalSeconds < 30 && !Application.quitRequested);
 	}
 
 	public static void Run(float seconds)

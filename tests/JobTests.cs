@@ -5,6 +5,7 @@ using Assets.Scripts;
 using Newtonsoft.Json;
 using UglyToad.PdfPig;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -57,6 +58,22 @@ public class JobTests
 
 		Assert.Equal("Saved", GameData.GetInstance().titleOfPhases[0]);
 		Assert.Equal(File.ReadAllText(path), JsonConvert.SerializeObject(GameData.GetInstance(), Formatting.Indented));
+
+		// a file that can't be read is told of, and the game data stays
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			GameData.setPathToFile(Path.Combine(Game.Data, "missing.json"));
+			GameData.tryToReadFromFile();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.Contains("missing.json failed", output.ToString());
+		Assert.Equal("Saved", GameData.GetInstance().titleOfPhases[0]);
 	}
 
 	[Fact]
@@ -121,6 +138,10 @@ public class JobTests
 		Assert.Contains("isOn=True", Game.Show("Boots Toggle"));
 		Assert.Equal(4, Game.User.getGear().Count);
 		Assert.Contains("alpha=1", Game.Show("Achievement"));
+
+		// the suit off: the glasses come back with the body and the cap
+		Game.Play("toggle Hazmat Suit Toggle");
+		Assert.True(character.Find("NormalGlasses").gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -134,7 +155,16 @@ public class JobTests
 		Game.Play("click Avatar Next Button");
 		Assert.Contains("text=\"Please place your avatar\"", Game.Show("Avatar Warning"));
 		Assert.StartsWith("Avatar Placement Screen: on", Game.Show("Avatar Placement Screen"));
-		Game.Play("drag Avatar AvatarLocation1\nclick Avatar Next Button\nclick Shield Next Button");
+		// dragged over neither a location nor the floor, the avatar stays where it was; dropped, it glows again
+		EntityDragHandler drag = Game.Get<EntityDragHandler>("Avatar");
+		Vector3 start = drag.transform.position;
+		drag.OnDrag(new PointerEventData(null));
+		Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height, 0f);
+		Game.Play("wait 0.1");
+		Assert.Equal(start, drag.transform.position);
+		Game.Play("drag Avatar AvatarLocation1");
+		Assert.True(Game.Get<GlowEffect>("Avatar").enabled);
+		Game.Play("click Avatar Next Button\nclick Shield Next Button");
 		Assert.Contains("text=\"Please place the table shield\"", Game.Show("Shield Warning"));
 		Game.Play("drag TableShield TableShieldLocation3\nclick Shield Next Button");
 		Assert.Contains("text=\"Please place the ceiling shield\"", Game.Show("Shield Warning"));
@@ -250,6 +280,7 @@ public class JobTests
 
 		Game.Play("click Start Phase Button" + Game.NextPhase + Game.NextPhase + "\nclick End Phase Button");
 		Assert.Equal(5, Game.User.getPhase());
+		Assert.True(Game.Find("ProcedureVideoPlayer1") == null);
 		Assert.StartsWith("Results Screen: on", Game.Show("Results Screen"));
 
 		// a phase without its procedure video goes on to the next phase's instruction
@@ -330,6 +361,7 @@ public class JobTests
 		Game.Play("click Start Button\nclick Continue Button" + Game.ToGameplay + "\nclick Patient File Button");
 		Assert.Equal(3f, Game.Find("Roadmap Button").transform.localScale.x);
 		Assert.False(Game.Get<Scrollbar>("Patient File Scrollbar").interactable);
+		Assert.Equal(0f, Game.Find("Patient File Scrollbar").transform.Find("Handle").GetComponent<Image>().color.a);
 
 		Game.Start("--platform", "WindowsEditor", "--screen", "1920", "1080", "96");
 		Assert.False(ScreenAdjuster.ShouldAdjust());

@@ -21,7 +21,7 @@ public class ScrollbarAdjuster : MonoBehaviour {
     private void AdjustElement()
     {
         GetComponent<Scrollbar>().interactable = false;
-        GetComponentInChildren<Image>().color = new Color(0, 0, 0, 0);
+        transform.GetChild(0).GetComponentInChildren<Image>().color = new Color(0, 0, 0, 0);
         GetComponent<Image>().color = new Color(0, 0, 0, 0);
     }
 }

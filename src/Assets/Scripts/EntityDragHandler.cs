@@ -66,6 +66,10 @@ public class EntityDragHandler : MonoBehaviour, IDragHandler, IEndDragHandler
 
         target_locations.SetActive(false);
         dragging = false;
+        if (glow != null)
+        {
+            glow.enabled = true;
+        }
     }
 
 	// Use this for initialization
@@ -95,8 +99,7 @@ public class EntityDragHandler : MonoBehaviour, IDragHandler, IEndDragHandler
                 Vector3 updatedTarget = hit.transform.position;
                 updatedTarget.y += Y_target;
                 transform.position = updatedTarget;
-            } else {
-                Physics.Raycast(ray, out hit, Mathf.Infinity, LayerMask.GetMask(floor_layer));
+            } else if (Physics.Raycast(ray, out hit, Mathf.Infinity, LayerMask.GetMask(floor_layer))) {
                 Vector3 updatedTarget = hit.point;
                 updatedTarget.y += Y_target;
                 transform.position = updatedTarget;

@@ -29,6 +29,7 @@ public class ErrorPopUp : MonoBehaviour {
     {
         //Clear any actions previously associated with the button (most of the time this wouldn't do anything in play)
         primaryButton.onClick.RemoveAllListeners();
+        cancelButton.onClick.RemoveAllListeners();
         //Set the error message to "message".
         messageIndicator.text = message;
 		primaryButton.onClick.AddListener(() => {

@@ -10,7 +10,7 @@ public class FlipCam : MonoBehaviour
 {
 
     void OnPreCull() {  
-        Camera cam = Camera.main;
+        Camera cam = GetComponent<Camera>();
     
         cam.ResetWorldToCameraMatrix();
         cam.ResetProjectionMatrix();

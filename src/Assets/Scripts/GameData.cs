@@ -418,6 +418,11 @@ namespace Assets.Scripts
         {
             WWW www = new WWW(pathToServer);
             yield return www; 
+            if (www.error != null)
+            {
+                Debug.LogWarning("Retrieval of game data failed: " + www.error);
+                yield break;
+            }
             SetInstanceFromJson(JSON.Parse(www.text));
         }
         public static void tryToReadFromFile()
@@ -428,9 +433,9 @@ namespace Assets.Scripts
                 GameData gamedata = JsonConvert.DeserializeObject<GameData>(json);
                 SetInstance(gamedata);
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                Debug.LogWarning("Reading the game data from " + pathToFile + " failed: " + e.Message);
             }
         }
         public static void SetInstance(GameData newInstance)

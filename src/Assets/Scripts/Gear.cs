@@ -278,7 +278,7 @@ public class Gear : MonoBehaviour
 		{
 			Hazmat.SetActive(false);
 			Body.SetActive(true);
-			NormalGlasses.SetActive(false);
+			NormalGlasses.SetActive(true);
 			NormalCap.SetActive(true);
 			UnityEngine.GameObject.Find("Boots Toggle").GetComponent<UnityEngine.UI.Toggle>().isOn = false;
 			toggleAllLegs();
@@ -296,7 +296,7 @@ public class Gear : MonoBehaviour
 			}
 			Body.SetActive(false);
 			NormalCap.SetActive(false);
-			NormalGlasses.SetActive(true);
+			NormalGlasses.SetActive(false);
 			if(!isBoots){
 				UnityEngine.GameObject.Find("Boots Toggle").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
 			}

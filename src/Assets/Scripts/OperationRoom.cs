@@ -81,10 +81,10 @@ public class OperationRoom : MonoBehaviour
 		if (Avatar == null) {
 			Debug.Log ("creating avatar for user");
 			//get the Avatar from the gear Selection scene. Each part of the avatar was labeled as "Charactar" in it netral state
-			Transform gear = Instantiate (GearSelectionModels.Find ("Charactar"));
+			Transform gear = GearSelectionModels.Find ("Charactar");
 			
 			if (gear != null) {
-				
+				gear = Instantiate (gear);
 				gear.name = "Avatar";
 				gear.parent = transform;
 				gear.position = DEFAULT_AVATAR_SPAWN_POINT;

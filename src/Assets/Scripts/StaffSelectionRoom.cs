@@ -143,7 +143,7 @@ public class StaffSelectionRoom : MonoBehaviour {
 		Tuple<Transform, UserInfo.UserAvatar> closestStaffIdentifier = staffListAvatars[0];
 		foreach(Tuple<Transform, UserInfo.UserAvatar> staffIdentifier in staffListAvatars) {
 			if (Vector3.Distance(staffIdentifier.Item1.position, spawn.position) < distance) {
-				distance = Vector3.Distance(staffIdentifier.Item1.Find("Model").transform.position, spawn.position);
+				distance = Vector3.Distance(staffIdentifier.Item1.position, spawn.position);
 				closestStaffIdentifier = staffIdentifier;
 
 			}

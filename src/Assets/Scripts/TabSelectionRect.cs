@@ -48,5 +48,6 @@ public class TabSelectionRect : MonoBehaviour {
             t += Time.deltaTime / duration;
             yield return 0;
         }
+        selectionRect.position = Vector3.Lerp(old_position, new_position, curve.Evaluate(1.0f));
     }
 }

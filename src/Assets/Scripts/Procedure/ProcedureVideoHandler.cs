@@ -53,6 +53,10 @@ public class ProcedureVideoHandler : MonoBehaviour
         string extension = ".mp4";
 
         string path = folder+"/"+fileName;
+        if(currVP != null)
+        {
+            Destroy(currVP.gameObject);
+        }
         currVP = GetProcedureVideoPlayer(phase);
         
         try
