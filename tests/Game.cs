@@ -56,6 +56,23 @@ click Start Phase Button";
 		}
 	}
 
+	// what the game prints to the console while it does something
+	public static string Output(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
+	}
+
 	public static string Show(string name)
 	{
 		return Player.Describe(name);

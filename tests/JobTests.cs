@@ -27,19 +27,9 @@ public class JobTests
 		Assert.Contains("Access and navigation [Phase 1]", Game.Show("Phase Title"));
 
 		// a typed command with a missing or bad number is reported and the game goes on
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
 		Console.SetIn(new StringReader("wait x\ndrag\nclick Start Button"));
-		try
-		{
-			Assert.Equal(0, Player.Main(new[] { "--data", Game.Data }));
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Equal(2, output.ToString().Split("bad command").Length - 1);
+		string output = Game.Output(() => Assert.Equal(0, Player.Main(new[] { "--data", Game.Data })));
+		Assert.Equal(2, output.Split("bad command").Length - 1);
 		Assert.StartsWith("Avatar Selection Screen: on", Game.Show("Avatar Selection Screen"));
 	}
 
@@ -60,19 +50,8 @@ public class JobTests
 		Assert.Equal(File.ReadAllText(path), JsonConvert.SerializeObject(GameData.GetInstance(), Formatting.Indented));
 
 		// a file that can't be read is told of, and the game data stays
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		try
-		{
-			GameData.setPathToFile(Path.Combine(Game.Data, "missing.json"));
-			GameData.tryToReadFromFile();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Contains("missing.json failed", output.ToString());
+		GameData.setPathToFile(Path.Combine(Game.Data, "missing.json"));
+		Assert.Contains("missing.json failed", Game.Output(GameData.tryToReadFromFile));
 		Assert.Equal("Saved", GameData.GetInstance().titleOfPhases[0]);
 	}
 
